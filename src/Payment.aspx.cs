@@ -341,7 +341,7 @@ namespace EvreTix.WebSite.User
         /// </summary>
         protected void DropDownList1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Response.Redirect("Payment2.aspx?Currentpage=" + DropDownList1.SelectedValue + "&areaid=" + Request.QueryString["areaid"]);
+            Response.Redirect("Payment.aspx?Currentpage=" + DropDownList1.SelectedValue + "&areaid=" + Request.QueryString["areaid"]);
         }
     }
 }
