@@ -114,27 +114,36 @@ namespace EvreTix.WebSite.User
                     where +=  " and CardNum LIKE '%" + cardNum.Text.Trim().Replace("'", "''") + "%'";
                 }
                 DataTable dt;
-                // Each date box applies on its own, so one box gives an open-ended range.
-                if (startDate.Text.Trim() != "" && endDate.Text.Trim() != "")
+                // Each date box applies on its own, so one box gives an open-ended range. The dates
+                // go into the SQL as yyyy-MM-dd HH:mm:ss, whatever the server's culture.
+                try
                 {
-                    if (Convert.ToDateTime(startDate.Text) <= Convert.ToDateTime(endDate.Text))
+                    if (startDate.Text.Trim() != "" && endDate.Text.Trim() != "")
                     {
-                        where += " and PayTime >='" + Convert.ToDateTime(startDate.Text) + "' and PayTime<='" + Convert.ToDateTime(endDate.Text) + "'";
+                        if (Convert.ToDateTime(startDate.Text) <= Convert.ToDateTime(endDate.Text))
+                        {
+                            where += " and PayTime >='" + Convert.ToDateTime(startDate.Text).ToString("yyyy-MM-dd HH:mm:ss") + "' and PayTime<='" + Convert.ToDateTime(endDate.Text).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                        }
+                        else
+                        {
+                            // When the start date is later than the end date, no date condition is
+                            // added. The search still runs with the other filters.
+                            Response.Write("<script>alert('开始时间大于结束时间,请重新输入时间！');</script>");
+                        }
                     }
-                    else
+                    else if (startDate.Text.Trim() != "" && endDate.Text.Trim() == "")
                     {
-                        // When the start date is later than the end date, no date condition is
-                        // added. The search still runs with the other filters.
-                        Response.Write("<script>alert('开始时间大于结束时间,请重新输入时间！');</script>");
+                        where += " and PayTime >='" + Convert.ToDateTime(startDate.Text).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                    }
+                    else if (startDate.Text.Trim() == "" && endDate.Text.Trim() != "")
+                    {
+                        where += " and PayTime<='" + Convert.ToDateTime(endDate.Text).ToString("yyyy-MM-dd HH:mm:ss") + "'";
                     }
                 }
-                else if (startDate.Text.Trim() != "" && endDate.Text.Trim() == "")
+                catch (FormatException)
                 {
-                    where += " and PayTime >='" + Convert.ToDateTime(startDate.Text) + "'";
-                }
-                else if (startDate.Text.Trim() == "" && endDate.Text.Trim() != "")
-                {
-                    where += " and PayTime<='" + Convert.ToDateTime(endDate.Text) + "'";
+                    // A date that can't be read adds no date condition either.
+                    Response.Write("<script>alert('时间格式不正确,请重新输入时间！');</script>");
                 }
                 dt = bll.SelectOrder(where);
            
@@ -147,8 +156,8 @@ namespace EvreTix.WebSite.User
 
         /// <summary>
         /// Works out which page to show and fills the repeater with 20 rows from it. A posted
-        /// DropDownList1 value wins over the Currentpage query value. Zero, negative or missing
-        /// page numbers all become page 1.
+        /// DropDownList1 value wins over the Currentpage query value. Zero, negative, missing or
+        /// too large page numbers all become page 1.
         /// </summary>
         private void Bind(DataTable dd)
         {
@@ -176,6 +185,12 @@ namespace EvreTix.WebSite.User
 
             pds.AllowPaging = true;
             pds.PageSize = 20;
+            // A page past the end of the data, such as the posted page of a search that yields
+            // fewer pages, shows page 1.
+            if (liuchao > pds.PageCount)
+            {
+                liuchao = 1;
+            }
             // PagedDataSource counts pages from 0, while the page number here counts from 1. For
             // example, page 3 becomes index 2, which holds rows 40 to 59.
             pds.CurrentPageIndex = liuchao - 1; //分页，当前列表的页数 

@@ -126,5 +126,9 @@ public class PaymentTests
         var html = await client.GetStringAsync(target);
         Assert.Equal(Numbers(5, 1), Rows(html));
         Assert.Contains("<option selected=\"selected\" value=\"3\">3</option>", html);
+        // A search from page 3 that yields one page shows that page.
+        var searched = await (await PostBack(html, ("DropDownList1", "3"), ("GameNum", "u1"), ("search", "查询"))).Content.ReadAsStringAsync();
+        Assert.Equal("1", Label(searched, "Nowpage"));
+        Assert.StartsWith("P43,P40,", Rows(searched));
     }
 }
