@@ -3,7 +3,6 @@ namespace EvreTix.WebSite.User
     using System;
     using System.Data;
     using System.Web;
-    using System.Web.Profile;
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.UI.WebControls;
@@ -41,17 +40,6 @@ namespace EvreTix.WebSite.User
         protected DropDownList DropDownList1;
         protected HtmlForm form1;
 
-        protected DefaultProfile Profile
-        {
-            get { return (DefaultProfile)this.Context.Profile; }
-        }
-        protected ASP.global_asax ApplicationInstance
-        {
-            get
-            {
-                return (ASP.global_asax)this.Context.ApplicationInstance;
-            }
-        }
         B_GM_Pay bll = new EvreTix.BLL.B_GM_Pay();
         public string areaName = "";
         protected void Page_Load(object sender, EventArgs e)
