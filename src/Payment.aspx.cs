@@ -51,7 +51,7 @@ namespace EvreTix.WebSite.User
             if (!Page.IsPostBack)
             {
                 B_Game_Area barea = new B_Game_Area();
-                M_Game_Area marea = new M_Game_Area();
+                M_Game_Area marea;
                 // The area name is looked up only when areaid is present and not empty.
                 if (Request.QueryString["areaid"] != "" && Request.QueryString["areaid"] != null)
                 {
@@ -62,8 +62,7 @@ namespace EvreTix.WebSite.User
                 // A missing or non-numeric areaid leaves areaId at 0, so the query filters on
                 // AreaID=0.
                 int.TryParse(Request.QueryString["areaid"], out areaId);
-                DataTable dt = new DataTable();
-                dt = bll.SelectOrder(" where AreaID=" + areaId);
+                DataTable dt = bll.SelectOrder(" where AreaID=" + areaId);
                 // With no rows Bind is not called, so the repeater and paging labels keep their
                 // markup defaults.
                 if (dt != null && dt.Rows.Count > 0)
@@ -74,8 +73,7 @@ namespace EvreTix.WebSite.User
                 // DropDownList1. If no rows were found, the list stays empty.
                 if (Request.QueryString["Currentpage"] != null)
                 {
-                    string Currentpage = Request.QueryString["Currentpage"];
-                    DropDownList1.SelectedValue = Currentpage;
+                    DropDownList1.SelectedValue = Request.QueryString["Currentpage"];
                 }
             }
         }
@@ -147,27 +145,24 @@ namespace EvreTix.WebSite.User
         /// DropDownList1 value wins over the Currentpage query value. Zero, negative, missing or
         /// too large page numbers all become page 1.
         /// </summary>
-        private void Bind(DataTable dd)
+        private void Bind(DataTable dt)
         {
             int liuchao = 1;//定义分页后，当前页位置变量！           
-            int liuchao1;
             if (Request.Form["DropDownList1"] != null)
             {
-                liuchao1 = Convert.ToInt32(Request.Form["DropDownList1"]);
+                liuchao = Convert.ToInt32(Request.Form["DropDownList1"]);
 
             }
             else
             {
-                liuchao1 = Convert.ToInt32(Request.QueryString["CurrentPage"]);
+                liuchao = Convert.ToInt32(Request.QueryString["CurrentPage"]);
             }
-            liuchao = liuchao1;
             // The first-page link sends Currentpage=0, and the previous link can send 0 too. Both
             // land here and show page 1.
             if (liuchao <= 0)
             {
                 liuchao = 1;
             }
-            DataTable dt = dd;
             PagedDataSource pds = new PagedDataSource();
             pds.DataSource = dt.DefaultView;
 
@@ -189,7 +184,6 @@ namespace EvreTix.WebSite.User
             int totalPageCount = pds.PageCount;
             int Nextpagenum = liuchao - 1;//上一页
             int Downpagenum = liuchao + 1;//下一页 
-            int endpage = totalPageCount;
             // On or past the last page, the next link points at the last page and is disabled.
             if (totalPageCount <= liuchao)
             {
@@ -214,7 +208,7 @@ namespace EvreTix.WebSite.User
             Toppage.Text = "<a href=?Currentpage=0" + "&areaid=" + areaIdParam + ">首页</a>";
             Nextpage.Text = "<a href=?Currentpage=" + Nextpagenum + "&areaid=" + areaIdParam + ">上一页</a>";
             Downpage.Text = "<a href=?Currentpage=" + Downpagenum + "&areaid=" + areaIdParam + ">下一页</a>";
-            Endpage.Text = "<a href=?Currentpage=" + endpage + "&areaid=" + areaIdParam + ">尾页</a>";
+            Endpage.Text = "<a href=?Currentpage=" + totalPageCount + "&areaid=" + areaIdParam + ">尾页</a>";
             Nowpage.Text = liuchao.ToString();
             PageSize.Text = totalPageCount.ToString();
             pagess.Text = pds.PageSize.ToString();
